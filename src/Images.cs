@@ -1,0 +1,57 @@
+using UnityEngine;
+
+// Class to hold textures related to AIPlayer debug console 
+[System.Serializable]
+public class Images
+{
+	/// <summary>
+	/// Serializable container for the textures and skin drawn by the debug console; every field is
+	/// assigned in the inspector.
+	/// </summary>
+	public Texture2D clearImage;
+	public Texture2D collapseImage;
+	public Texture2D clearOnNewSceneImage;
+
+	public Texture2D showTimeImage;
+	public Texture2D showSceneImage;
+	public Texture2D userImage;
+	public Texture2D showMemoryImage;
+	public Texture2D softwareImage;
+	public Texture2D dateImage;
+	public Texture2D showFpsImage;
+
+	/// <summary>
+	/// Graph display icons.
+	/// </summary>
+	public Texture2D showGraphImage;
+	public Texture2D graphImage;
+    
+	/// <summary>
+	/// Icons for the console tool buttons and info panels.
+	/// </summary>
+	public Texture2D infoImage;
+	public Texture2D searchImage;
+	public Texture2D closeImage;
+	public Texture2D buildFromImage;
+	public Texture2D systemInfoImage;
+	public Texture2D graphicsInfoImage;
+	public Texture2D backImage;
+	public Texture2D cameraImage;
+
+	/// <summary>
+	/// Icons for log severities, and backgrounds for even and odd rows and for the selected row.
+	/// </summary>
+	public Texture2D logImage;
+	public Texture2D warningImage;
+	public Texture2D errorImage;
+	public Texture2D barImage;
+	public Texture2D button_activeImage;
+	public Texture2D even_logImage;
+	public Texture2D odd_logImage;
+	public Texture2D selectedImage;
+   
+	/// <summary>
+	/// Skin applied to the console scroll areas.
+	/// </summary>
+	public GUISkin reporterScrollerSkin;
+}

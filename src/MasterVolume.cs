@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component; it carries no behaviour of its own.
+/// </summary>
+public class MasterVolume : MonoBehaviour
+{
+    
+}

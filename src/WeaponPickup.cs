@@ -1,0 +1,213 @@
+using UnityEngine;
+
+/// <summary>
+/// Weapon pickup that refills, unlocks or spawns the weapon with this ID. At the weapon limit it
+/// may drop or lock another weapon, then it selects this one.
+/// </summary>
+public class WeaponPickup : MonoBehaviour {
+	private GameObject playerGameObject;
+
+	private PlayerWeapons playerWeapons;
+
+	public WeaponID weaponID;
+
+	public int weaponNumber;
+
+	public AudioClip pickupSound;
+
+	public AudioClip fullSound;
+
+	public Texture2D weaponPickupReticle;
+
+	public bool removeOnUse = true;
+
+	void Start() {
+		this.playerGameObject = Locator.Get<FPSPlayer>().gameObject;
+
+		this.playerWeapons = Locator.Get<PlayerWeapons>();
+	}
+
+	void PickUpItem()
+	{
+		// Captured before any unlock or spawn, so Drop sees the weapon held at the moment of
+		// touch.
+		Weapon playerActiveWeapon = this.playerWeapons.activeWeapon;
+
+        	//player already has a gun of this type
+        	Weapon playerWeaponWithType = this.playerWeapons[this.weaponID];
+
+        	// The checks run in order on one variable, so a weapon unlocked or spawned below gets
+        	// no clip of ammo from this pickup.
+        	if(playerWeaponWithType && playerWeaponWithType.unlocked)
+        	{
+        		this.GiveAmmo(playerWeaponWithType);
+        	}
+
+        	//player doesn't have weapon of this type unlocked
+        	if (playerWeaponWithType && !playerWeaponWithType.unlocked)
+        	{
+        		this.Unlock(playerWeaponWithType);
+        	}
+
+        	if (!playerWeaponWithType)
+        	{
+        		playerWeaponWithType = this.SpawnWeapon();
+        	}
+
+        	this.Drop(playerWeaponWithType, playerActiveWeapon);
+
+        	this.RemovePickup();
+
+		// Destroy in RemovePickup takes effect at the end of the frame, so selection still runs.
+		this.playerWeapons.SelectWeapon(playerWeaponWithType.id);
+	}
+
+	void Unlock(Weapon weapon)
+	{
+	    	weapon.unlocked = true;
+	    	// Weapons from pickups that stay after use are flagged. Drop then locks the replaced
+	    	// weapon instead of dropping it.
+	    	weapon.dropWillDupe = !this.removeOnUse;
+	    	this.playerWeapons.UpdateTotalWeapons();
+	}
+
+	Weapon SpawnWeapon()
+	{
+		Weapon playerWeaponWithType = playerWeapons.SpawnWeapon(this.weaponID);
+
+        	if(!playerWeaponWithType){
+        		return null;
+        	}
+        	this.Unlock(playerWeaponWithType);
+
+        	return playerWeaponWithType;
+	}
+
+	void GiveAmmo(Weapon weapon)
+	{
+		// Ammo is given only below max, only by a consumed pickup, and only when meleeSwingDelay
+		// is 0. Otherwise fullSound plays. Example: ammo 25, bulletsPerClip 10, maxAmmo 30 gives
+		// 30.
+		if(weapon.ammo < weapon.maxAmmo && this.removeOnUse && weapon.meleeSwingDelay == 0)
+		{
+		    if(weapon.ammo + weapon.bulletsPerClip > weapon.maxAmmo)
+		    {
+		        weapon.ammo = weapon.maxAmmo;
+		    }
+		    else
+		    {
+		    	weapon.ammo += weapon.bulletsPerClip;
+		    }
+		}
+		else if(this.fullSound)
+        	{
+        	    //Play fullSound
+        	    AudioSource.PlayClipAtPoint(this.fullSound, this.transform.position, 0.75F);
+        	}
+	}
+
+	void Drop(Weapon weapon, Weapon activeWeapon)
+	{
+		//player has the max number of weapons
+        	//this will replace the current weapon
+        	if(this.playerWeapons.totalWeapons == this.playerWeapons.maxWeapons + 1 && weapon.addsToTotalWeaps)
+        	{
+            		//see if the player is holding a droppable weapon
+            		if(activeWeapon.droppable && weapon.id != activeWeapon.id)
+            		{
+            		    //drop the current weapon
+            		    this.playerWeapons.DropWeapon(this.playerWeapons.currentWeaponID);
+            		}
+            		else
+            		{
+            		    //the player is holding an unique weapon,
+            		    //we drop a regular one
+            		    Weapon weaponToRemove = null;
+            		    for(int i = 0; i < this.playerWeapons.Weapons.Count; i++)
+            		    {
+            		        weaponToRemove = this.playerWeapons[i];
+            		        if(weaponToRemove.droppable && weapon.id != weaponToRemove.id && weaponToRemove.unlocked)
+                        	{
+                        		break;
+                    		    }
+                		}
+                
+                		//if the pickup is destroyed when used then we can actually drop a weapon
+                		//since the player will never gain infinite ammo off of it
+                		if(weaponToRemove && this.removeOnUse && !weapon.dropWillDupe)
+                		{
+                		    this.playerWeapons.DropWeapon(weaponToRemove.id);
+                		}
+                		else if(weaponToRemove){
+                		    // The replaced weapon is locked rather than dropped. The new weapon is
+                		    // flagged so it will take this path when it is replaced later.
+                		    weaponToRemove.unlocked = false;
+                		    weaponToRemove.dropWillDupe = false;
+                		    weapon.dropWillDupe = true;
+                		}
+            		}
+        	}
+	}
+
+	void RemovePickup()
+	{
+		if(this.pickupSound)
+		{
+		    AudioSource.PlayClipAtPoint(this.pickupSound, this.transform.position, 0.75F);
+		}
+
+		if (this.removeOnUse)
+		{
+		    // A pickup with removeOnUse off stays and can be used again.
+		    Destroy(this.gameObject);
+		}
+	}
+
+	void OnCollisionEnter (Collision o)
+	{
+	    // playerGameObject is set in Start. Contacts before Start are ignored.
+	    if(playerGameObject == null)
+	    {
+	        return;
+	    }
+	    
+		// Touching picks up only while totalWeapons is 0.
+		if(o.transform == this.playerGameObject.transform && this.playerWeapons.totalWeapons == 0)
+		{
+		    this.PickUpItem();
+		}
+	}
+
+	void OnTriggerEnter (Collider o)
+	{
+	    if(playerGameObject == null)
+	    {
+	        return;
+	    }
+	    
+		if(o.transform == this.playerGameObject.transform && this.playerWeapons.totalWeapons == 0)
+		{
+		    this.PickUpItem();
+		}
+	}
+
+
+	/// <summary>
+	/// Editor menu that sets weaponID from the GameObject name, ignoring case. If the name contains
+	/// several enum names, the last one in enum order wins.
+	/// </summary>
+	[ContextMenu ("Set ID")]
+	void SetID(){
+		var weaponNames = System.Enum.GetValues(typeof(WeaponID));
+		string weaponName = string.Empty;
+		string pickupName = string.Empty;
+		for(int i = 0; i < weaponNames.Length; i++){
+			weaponName = weaponNames.GetValue(i).ToString();
+			weaponName = weaponName.ToLower();
+			pickupName = name.ToLower();
+			if (pickupName.Contains(weaponName)) {
+				weaponID = (WeaponID)weaponNames.GetValue(i);
+			}
+		}
+	}
+}
