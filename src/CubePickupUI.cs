@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Cube pickup HUD.
+/// </summary>
+public class CubePickupUI : MonoBehaviour
+{
+}

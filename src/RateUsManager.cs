@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Rate-us prompt.
+/// </summary>
+public class RateUsManager : MonoBehaviour
+{
+}

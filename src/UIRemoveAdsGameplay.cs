@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// In-game remove-ads popup.
+/// </summary>
+public class UIRemoveAdsGameplay : MonoBehaviour
+{
+}

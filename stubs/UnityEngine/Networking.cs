@@ -1,0 +1,79 @@
+// Stands in for Unity's WWW and WWWForm: real HTTP through one HttpClient (HTTP_PROXY honoured), run on a background task.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace UnityEngine
+{
+    public class WWWForm
+    {
+        List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
+
+        public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
+        public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
+
+        public byte[] data => Encoding.UTF8.GetBytes(string.Join("&", fields.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value))));
+    }
+
+    public class WWW : CustomYieldInstruction, IDisposable
+    {
+        static readonly HttpClient client = new HttpClient(new HttpClientHandler
+        {
+            UseProxy = true,
+            Proxy = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HTTP_PROXY")) ? null : new WebProxy(Environment.GetEnvironmentVariable("HTTP_PROXY"))
+        }) { Timeout = TimeSpan.FromSeconds(10) };
+
+        volatile bool done;
+
+        public bool isDone => done;
+        public string text { get; private set; } = "";
+        public byte[] bytes { get; private set; } = new byte[0];
+        public string error { get; private set; }
+        public override bool keepWaiting => !done;
+
+        public WWW(string url) : this(url, (byte[])null) { }
+        public WWW(string url, WWWForm form) : this(url, form.data) { }
+
+        public WWW(string url, byte[] postData)
+        {
+            Task.Run(() => Fetch(url, postData));
+        }
+
+        async Task Fetch(string url, byte[] postData)
+        {
+            try
+            {
+                var request = new HttpRequestMessage(postData == null ? HttpMethod.Get : HttpMethod.Post, url);
+                if (postData != null)
+                {
+                    request.Content = new ByteArrayContent(postData);
+                    request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+                }
+                using (HttpResponseMessage response = await client.SendAsync(request))
+                {
+                    bytes = await response.Content.ReadAsByteArrayAsync();
+                    text = Encoding.UTF8.GetString(bytes);
+                    if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
+                }
+            }
+            catch (Exception e)
+            {
+                error = e.Message;
+            }
+            done = true;
+        }
+
+        public void Dispose() { }
+    }
+}
+
+namespace UnityEngine.Networking
+{
+    // Only here so that `using UnityEngine.Networking;` resolves; nothing calls it.
+    public class UnityWebRequest { }
+}
