@@ -26,12 +26,17 @@ public static class Program
             if (line.Length == 0 || line.StartsWith("#"))
                 continue;
             Console.WriteLine("> " + line);
-            Run(Split(line));
+            Execute(line);
         }
         EngineHost.Quit();
     }
 
-    public static void Run(List<string> words)
+    public static void Execute(string line)
+    {
+        Run(Split(line));
+    }
+
+    static void Run(List<string> words)
     {
         string command = words[0];
         GameObject target = null;

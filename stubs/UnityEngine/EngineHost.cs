@@ -295,7 +295,7 @@ namespace UnityEngine
         internal static MethodInfo FindMethod(Type type, string name, bool withArg)
         {
             MethodInfo[] ms = Methods(type, name);
-            return (withArg && ms[1] != null) || ms[0] == null ? ms[1] : ms[0];
+            return withArg && ms[1] != null ? ms[1] : ms[0];
         }
 
         internal static bool Call(Behaviour b, string name, object arg = null, bool hasArg = false)
@@ -303,14 +303,12 @@ namespace UnityEngine
             MethodInfo m = FindMethod(b.GetType(), name, hasArg);
             if (m == null) return false;
             object[] args = null;
-            ParameterInfo[] ps = m.GetParameters();
-            if (ps.Length == 1)
+            if (hasArg && m.GetParameters().Length == 1)
             {
-                Type pt = ps[0].ParameterType;
+                Type pt = m.GetParameters()[0].ParameterType;
                 object a = arg;
                 if (a != null && !pt.IsInstanceOfType(a) && a is IConvertible)
                     try { a = Convert.ChangeType(a, pt, CultureInfo.InvariantCulture); } catch (Exception) { }
-                if (a == null && pt.IsValueType) a = Activator.CreateInstance(pt);
                 args = new[] { a };
             }
             try { m.Invoke(b, args); }

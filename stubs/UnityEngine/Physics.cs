@@ -61,16 +61,21 @@ namespace UnityEngine
         internal static void Check()
         {
             List<Collider> live = colliders.FindAll(Live);
+            int count = live.Count;
+            Transform[] roots = new Transform[count];
+            Vector3[] pos = new Vector3[count];
+            float[] rad = new float[count];
+            for (int i = 0; i < count; i++) { roots[i] = live[i].transform.root; pos[i] = live[i].transform.position; rad[i] = live[i].radius; }
             HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
             List<(Collider, Collider)> enter = new List<(Collider, Collider)>();
-            for (int i = 0; i < live.Count; i++)
-                for (int j = i + 1; j < live.Count; j++)
+            for (int i = 0; i < count; i++)
+                for (int j = i + 1; j < count; j++)
                 {
-                    Collider a = live[i], b = live[j];
-                    if (a.transform.root == b.transform.root) continue;
-                    if (Vector3.Distance(a.transform.position, b.transform.position) > a.radius + b.radius) continue;
-                    now.Add((a, b));
-                    if (!touching.Contains((a, b))) enter.Add((a, b));
+                    float r = rad[i] + rad[j], dx = pos[i].x - pos[j].x, dy = pos[i].y - pos[j].y, dz = pos[i].z - pos[j].z;
+                    if (dx * dx + dy * dy + dz * dz > r * r || ReferenceEquals(roots[i], roots[j])) continue;
+                    (Collider, Collider) pair = (live[i], live[j]);
+                    now.Add(pair);
+                    if (!touching.Contains(pair)) enter.Add(pair);
                 }
             List<(Collider, Collider)> exit = new List<(Collider, Collider)>();
             foreach ((Collider, Collider) p in touching) if (!now.Contains(p)) exit.Add(p);

@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Starts the game as the example does (fresh PERSISTENT_DATA_PATH, build list, Menu loaded) and drives it with the host's commands.
+/// </summary>
+public abstract class SceneTest
+{
+    protected readonly List<string> Lines = new List<string>();
+
+    protected SceneTest()
+    {
+        EngineHost.Quit();
+        Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("game-test").FullName);
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
+        EngineHost.Reset();
+        EngineHost.Log = Lines.Add;
+        Application.identifier = "com.example.game";
+        Application.version = "1.0";
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        EngineHost.Step();
+    }
+
+    /// <summary>Runs host commands, one a line.</summary>
+    protected void Run(params string[] commands)
+    {
+        foreach (string command in commands)
+            Program.Execute(command);
+    }
+
+    protected static T Find<T>(string name) where T : Component
+    {
+        GameObject go = Program.FindObject(name, false);
+        return go != null ? go.GetComponent<T>() : null;
+    }
+
+    protected bool Logged(string text)
+    {
+        return Lines.Any(l => l.Contains(text));
+    }
+
+    protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
+}
