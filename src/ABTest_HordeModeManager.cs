@@ -349,6 +349,7 @@ public class ABTest_HordeModeManager : MonoBehaviour
             levelReport.Add("TimeToFinishLevel", levelTimer);
 
             Analytics.CustomEvent(sceneStatus, levelReport);
+            Locator.Get<PointSystemManager>().levelcomplete = true;
             StartCoroutine("OpenResultScreen");
             StopCoroutine("WaitForNewWave");
             if (FindObjectOfType<LevelAnalytics>())

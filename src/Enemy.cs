@@ -24,12 +24,28 @@ public class Enemy : BaseEnemy
 
     public Vector3 eyePointPosition { get { return transform.position + Vector3.up * eyeHeight; } }
 
+    void Awake()
+    {
+        GetComponent<Stats>().onDamage += OnDamage;
+    }
+
     void Start()
     {
         // Without a target set in the Inspector (or by assignEnemy) the enemy goes after the player.
         if (!target)
         {
             target = Locator.Get<FPSPlayer>().transform;
+        }
+    }
+
+    /// <summary>
+    /// An idle enemy that is shot goes after its target.
+    /// </summary>
+    void OnDamage(float amount, Vector3 attackDirection, Vector3 attackPosition)
+    {
+        if (state == State.Idle)
+        {
+            state = State.Follow;
         }
     }
 

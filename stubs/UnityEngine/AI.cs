@@ -36,10 +36,3 @@ namespace UnityEngine.AI
         }
     }
 }
-
-namespace UnityEngine.Networking
-{
-    internal class NetworkingNamespace
-    {
-    }
-}
