@@ -12,29 +12,40 @@ namespace UnityEngine.Events
     public abstract class UnityEventBase
     {
         List<KeyValuePair<Object, string>> persistent = new List<KeyValuePair<Object, string>>();
+        List<object> arguments = new List<object>();
 
-        public void AddPersistentListener(Object target, string methodName) => persistent.Add(new KeyValuePair<Object, string>(target, methodName));
+        public void AddPersistentListener(Object target, string methodName) => AddPersistentListener(target, methodName, null);
+
+        /// <summary>A listener with one inspector-set argument (e.g. GameObject.SetActive(true)); null means none.</summary>
+        public void AddPersistentListener(Object target, string methodName, object argument)
+        {
+            persistent.Add(new KeyValuePair<Object, string>(target, methodName));
+            arguments.Add(argument);
+        }
 
         public int GetPersistentEventCount() => persistent.Count;
 
         internal UnityEventBase CloneRemapped(Func<Object, Object> map)
         {
             var copy = (UnityEventBase)Activator.CreateInstance(GetType(), true);
-            foreach (var p in persistent)
-                copy.persistent.Add(new KeyValuePair<Object, string>(map(p.Key), p.Value));
+            for (int i = 0; i < persistent.Count; i++)
+                copy.AddPersistentListener(map(persistent[i].Key), persistent[i].Value, arguments[i]);
             return copy;
         }
 
         protected void InvokePersistent()
         {
-            foreach (var p in persistent.ToArray())
+            for (int i = 0; i < persistent.Count; i++)
             {
+                var p = persistent[i];
                 if (p.Key == null) continue;
+                object[] args = arguments[i] == null ? null : new[] { arguments[i] };
+                Type[] types = arguments[i] == null ? Type.EmptyTypes : new[] { arguments[i].GetType() };
                 for (Type t = p.Key.GetType(); t != null; t = t.BaseType)
                 {
-                    MethodInfo m = t.GetMethod(p.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
+                    MethodInfo m = t.GetMethod(p.Value, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, types, null);
                     if (m == null) continue;
-                    m.Invoke(p.Key, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    m.Invoke(p.Key, BindingFlags.DoNotWrapExceptions, null, args, null);
                     break;
                 }
             }

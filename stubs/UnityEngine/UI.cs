@@ -52,5 +52,8 @@ namespace UnityEngine.UI
         [Serializable] public class ButtonClickedEvent : UnityEvent { }
 
         public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        // A click (the host sends Press, as a tap on the button would).
+        void Press() { onClick.Invoke(); }
     }
 }
