@@ -151,7 +151,8 @@ public static class Program
                 fields.Add("value=" + ((UnityEngine.UI.Slider)component).value);
             if (component is Behaviour)
                 fields.Add("enabled=" + ((Behaviour)component).enabled);
-            Console.WriteLine("  {0}: {1}", component.GetType().Name, string.Join(", ", fields));
+            if (fields.Count > 0)
+                Console.WriteLine("  {0}: {1}", component.GetType().Name, string.Join(", ", fields));
         }
     }
 

@@ -170,6 +170,8 @@ namespace UnityEngine
         {
             foreach (GameObject g in objects.ToArray())
                 if (!g.destroyed && g.transform.parentT == null && !g.keepOnLoad && !g.isPrefab) DestroyNow(g);
+            // The scene the player starts with gets no OnLevelWasLoaded, as in Unity.
+            bool first = !activeScene.isLoaded;
             activeScene = new Scene(scenes[index].Key, index, true);
             Time.levelLoad = Time.now;
             holdDepth++;
@@ -177,6 +179,7 @@ namespace UnityEngine
             catch (Exception e) { LogException(e, scenes[index].Key, "build"); }
             finally { holdDepth--; }
             Flush();
+            if (first) return;
             foreach (Behaviour b in behaviours.ToArray())
                 if (!b.destroyed && InScene(b.go)) Call(b, "OnLevelWasLoaded", index, true);
         }
