@@ -12,13 +12,7 @@ public static class Program
 {
     public static void Main()
     {
-        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        Application.identifier = "com.example.game";
-        Application.version = "1.0";
-        Scenes.Register();
-        SceneManager.LoadScene(0);
-        EngineHost.Step();
+        Start();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -29,6 +23,20 @@ public static class Program
             Execute(line);
         }
         EngineHost.Quit();
+    }
+
+    /// <summary>
+    /// Sets the player settings, registers the build list and loads scene 0.
+    /// </summary>
+    public static void Start()
+    {
+        CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Application.identifier = "com.example.game";
+        Application.version = "1.0";
+        Scenes.Register();
+        SceneManager.LoadScene(0);
+        EngineHost.Step();
     }
 
     public static void Execute(string line)

@@ -22,11 +22,7 @@ public abstract class SceneTest
         Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
         EngineHost.Reset();
         EngineHost.Log = Lines.Add;
-        Application.identifier = "com.example.game";
-        Application.version = "1.0";
-        Scenes.Register();
-        SceneManager.LoadScene(0);
-        EngineHost.Step();
+        Program.Start();
     }
 
     /// <summary>Runs host commands, one a line.</summary>

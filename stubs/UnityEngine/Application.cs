@@ -8,8 +8,6 @@ namespace UnityEngine
     {
         public static string identifier { get; set; } = "";
         public static string version { get; set; } = "";
-        public static string productName { get; set; } = "";
-        public static string companyName { get; set; } = "";
 
         public static string persistentDataPath
         {
@@ -21,10 +19,6 @@ namespace UnityEngine
                 return path;
             }
         }
-
-        public static string dataPath => AppContext.BaseDirectory;
-        public static bool isEditor => false;
-        public static int targetFrameRate { get; set; } = -1;
 
         public static void OpenURL(string url) => EngineHost.Log("OpenURL: " + url);
         public static void Quit() => EngineHost.Log("Application.Quit");
