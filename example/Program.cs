@@ -76,6 +76,7 @@ public static class Program
                 EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
                 EngineHost.Step();
                 EngineHost.Step();
+                EngineHost.Step();
                 break;
             case "move":
                 target.transform.position = new Vector3(float.Parse(words[2]), float.Parse(words[3]), float.Parse(words[4]));
@@ -155,6 +156,10 @@ public static class Program
             }
             if (component is UnityEngine.UI.Text)
                 fields.Add("text=" + ((UnityEngine.UI.Text)component).text);
+            if (component is UnityEngine.UI.Image && ((UnityEngine.UI.Image)component).sprite)
+                fields.Add("sprite=" + Format(((UnityEngine.UI.Image)component).sprite));
+            if (component is Animator)
+                fields.Add("speed=" + ((Animator)component).speed);
             if (component is UnityEngine.UI.Slider)
                 fields.Add("value=" + ((UnityEngine.UI.Slider)component).value);
             if (component is Behaviour)

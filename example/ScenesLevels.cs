@@ -120,8 +120,13 @@ public static partial class Scenes
         GameObject scope = Make("deactivateLens");
         scope.AddComponent<deactivateLens>().Lens = Make("Lens", scope.transform);
 
+        // The banner rests low on the screen; holding zoom moves it up and shrinks it.
         GameObject banner = LvUI("Banner");
-        Set(banner.AddComponent<BannerController>(), "banner", (RectTransform)banner.transform);
+        banner.transform.localPosition = new Vector3(0f, -400f, 0f);
+        BannerController bannerController = banner.AddComponent<BannerController>();
+        Set(bannerController, "banner", (RectTransform)banner.transform);
+        Set(bannerController, "zoomScale", new Vector3(0.5f, 0.5f, 1f));
+        Set(bannerController, "zoomPosition", new Vector3(0f, 300f, 0f));
 
         // A detection cell (7-character prefix + index) under the bot's grid.
         GameObject bot = Make("AIPlayer");

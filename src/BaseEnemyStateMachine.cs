@@ -15,13 +15,24 @@ public class BaseEnemyStateMachine : MonoBehaviour
     private NavMeshAgent agent;
     private EnemyWeapon weapon;
 
+    private Enemy.State seenState;
+
     /// <summary>
-    /// The enemy's own state, so changes made elsewhere (assignEnemy, Enemy.Die) are seen here.
+    /// The enemy's own state, so changes made elsewhere (assignEnemy, a shot, Enemy.Die) are seen
+    /// here; such a change starts the new state with its Enter step.
     /// </summary>
     protected Enemy.State state
     {
-        get { return enemy.state; }
-        set { enemy.state = value; }
+        get
+        {
+            if (enemy.state != seenState)
+            {
+                seenState = enemy.state;
+                enter = true;
+            }
+            return enemy.state;
+        }
+        set { enemy.state = seenState = value; }
     }
 
     void Awake()
@@ -88,14 +99,11 @@ public class BaseEnemyStateMachine : MonoBehaviour
     protected void Follow_Transition()
     {
         // Only the player is shot at; an enemy sent to another target (assignEnemy's goal) walks
-        // all the way to it.
+        // all the way to it. Once following, the enemy keeps after its target, so one that was
+        // shot from beyond follow distance comes too.
         if (TargetWithin(attackRange) && enemy.target.CompareTag("Player"))
         {
             state = Enemy.State.Attack;
-        }
-        else if (!TargetWithin(enemy.distance.follow))
-        {
-            state = Enemy.State.Idle;
         }
     }
 

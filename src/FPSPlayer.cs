@@ -14,6 +14,7 @@ public class FPSPlayer : MonoBehaviour
     private bool invulnerable;
     private Vector3 startPosition;
     private GameObject cameraObject;
+    private InputControl inputControl;
 
     /// <summary>
     /// The weapon in hand: the active child of PlayerWeapons.
@@ -30,7 +31,14 @@ public class FPSPlayer : MonoBehaviour
         startPosition = transform.position;
         if (Camera.main)
             cameraObject = Camera.main.gameObject;
+        inputControl = GetComponent<InputControl>();
         UpdateHealthBar();
+    }
+
+    void Update()
+    {
+        // Aiming while the zoom button is held.
+        zoomed = inputControl.zoomHold;
     }
 
     public void ApplyDamage(float damage)

@@ -6,4 +6,17 @@ using UnityEngine;
 public class InputControl : MonoBehaviour
 {
     public bool zoomHold;
+
+    /// <summary>
+    /// The HUD zoom button's pointer down and up.
+    /// </summary>
+    public void ZoomPress()
+    {
+        zoomHold = true;
+    }
+
+    public void ZoomRelease()
+    {
+        zoomHold = false;
+    }
 }

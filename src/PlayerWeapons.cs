@@ -85,8 +85,7 @@ public class PlayerWeapons : MonoBehaviour
         if (!prefab)
             return null;
 
-        GameObject go = Instantiate(prefab.gameObject);
-        go.transform.SetParent(transform);
+        GameObject go = (GameObject)Instantiate(prefab.gameObject, transform);
         go.SetActive(false);
 
         Weapon weapon = go.GetComponent<Weapon>();

@@ -11,6 +11,8 @@ public class PowerUpManager : MonoBehaviour, AdStatusCallback
 
     void Start()
     {
+        // The power-ups saved by an earlier run, read before the canvas's icons are shown.
+        PowerUp.Load();
         if (!adManager)
             adManager = FindObjectOfType<IronSourceAdManager>();
         UI = Locator.Get<UIManager>();

@@ -41,6 +41,10 @@ public class Weapon : MonoBehaviour
             Stats stats = hit.collider.gameObject.GetComponentInParent<Stats>();
             if (stats)
                 stats.Damage(damage, view.forward, hit.point);
+
+            AppleFall apple = hit.collider.GetComponent<AppleFall>();
+            if (apple)
+                apple.ApplyDamage(damage);
         }
 
         UIManager UI = Locator.Get<UIManager>();

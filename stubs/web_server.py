@@ -20,7 +20,7 @@ class Handler(BaseHTTPRequestHandler):
             with open(path, "rb") as f:
                 self.answer(200, f.read())
         else:
-            self.answer(404, b"Not Found")
+            self.answer(404, b"")
 
     def do_POST(self):
         body = self.rfile.read(int(self.headers.get("Content-Length", 0))).decode("utf-8", "replace")

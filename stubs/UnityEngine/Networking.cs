@@ -1,4 +1,4 @@
-// Stands in for Unity's WWW and WWWForm: real HTTP through one HttpClient (HTTP_PROXY honoured), run on a background task.
+// Stands in for Unity's WWW and WWWForm: real HTTP through HttpClient (HTTP_PROXY honoured), run on a background task.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -22,11 +22,13 @@ namespace UnityEngine
 
     public class WWW : CustomYieldInstruction, IDisposable
     {
-        static readonly HttpClient client = new HttpClient(new HttpClientHandler
+        // HTTP_PROXY is read for each request, so a run (or a test) may point it elsewhere before loading.
+        static HttpClient Client()
         {
-            UseProxy = true,
-            Proxy = string.IsNullOrEmpty(Environment.GetEnvironmentVariable("HTTP_PROXY")) ? null : new WebProxy(Environment.GetEnvironmentVariable("HTTP_PROXY"))
-        }) { Timeout = TimeSpan.FromSeconds(10) };
+            string proxy = Environment.GetEnvironmentVariable("HTTP_PROXY");
+            return new HttpClient(new HttpClientHandler { UseProxy = true, Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) })
+                { Timeout = TimeSpan.FromSeconds(10) };
+        }
 
         volatile bool done;
 
@@ -54,6 +56,7 @@ namespace UnityEngine
                     request.Content = new ByteArrayContent(postData);
                     request.Content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
                 }
+                using (HttpClient client = Client())
                 using (HttpResponseMessage response = await client.SendAsync(request))
                 {
                     bytes = await response.Content.ReadAsByteArrayAsync();
