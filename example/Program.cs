@@ -142,7 +142,7 @@ public static class Program
 
     static void Show(GameObject target)
     {
-        Console.WriteLine("{0} ({1}) position {2}", target.name, target.activeInHierarchy ? "active" : "inactive", target.transform.position);
+        Console.WriteLine("{0} ({1}) position {2}", target.name, target.activeInHierarchy ? "active" : target.activeSelf ? "inactive (parent off)" : "inactive", target.transform.position);
         foreach (Component component in target.GetComponents<Component>())
         {
             var fields = new List<string>();
@@ -156,6 +156,16 @@ public static class Program
             }
             if (component is UnityEngine.UI.Text)
                 fields.Add("text=" + ((UnityEngine.UI.Text)component).text);
+            Transform transform = component as Transform;
+            if (transform != null && (transform.eulerAngles != Vector3.zero || transform.localScale != Vector3.one))
+            {
+                fields.Add("rotation=" + transform.eulerAngles);
+                fields.Add("scale=" + transform.localScale);
+            }
+            if (component is Rigidbody)
+                fields.Add("velocity=" + ((Rigidbody)component).velocity);
+            if (component is UnityEngine.UI.Image && !((UnityEngine.UI.Image)component).color.Equals(Color.white))
+                fields.Add("color=" + ((UnityEngine.UI.Image)component).color);
             if (component is UnityEngine.UI.Image && ((UnityEngine.UI.Image)component).sprite)
                 fields.Add("sprite=" + Format(((UnityEngine.UI.Image)component).sprite));
             if (component is Animator)
