@@ -40,6 +40,8 @@ public static partial class Scenes
             go.transform.position = spot.Value;
             LvEnemy(go, 40f, 10f, true).OffScreenScript = indicator;
         }
+        // The far one is an archer: its shots are arrows.
+        enemies.transform.Find("Enemy3").GetComponent<EnemyWeapon>().arrow = LvPrefab("Arrow", p => p.AddComponent<ArrowProjectile>());
 
         Transform ammo = Make("Ammo Pickups").transform;
         LvAmmoPickup(LvTrigger("Ammo Pickup Pistol", ammo, new Vector3(3f, 0f, 0f)), WeaponID.Pistol, 12);

@@ -22,4 +22,13 @@ public class ResultScreenController : MonoBehaviour
         resultScreen.SetActive(true);
         Debug.Log("Result screen opened");
     }
+
+    void OnDestroy()
+    {
+        // The persistent pane goes with the level that opened it (TryAgain, leaving the level).
+        if (resultScreen)
+        {
+            resultScreen.SetActive(false);
+        }
+    }
 }

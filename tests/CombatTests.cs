@@ -32,22 +32,31 @@ public class CombatTests : SceneTest
         Assert.InRange(points.timeBonus, 280, 300);
     }
 
+    /// <summary>The level's enemies walk into the Death zone: they die as if shot, and the level is won.</summary>
+    void EnemiesFall()
+    {
+        Run("move Enemy1 0 -10 0", "move Enemy2 0 -10 0", "move Enemy3 0 -10 0", "wait 0.1");
+        Assert.True(Find<Transform>("LevelComplete").gameObject.activeSelf);
+    }
+
     [Fact]
     public void ResultScreenButtonsReloadHideOrLeavePastTheLastLevel()
     {
         Run("load Level2");
-        Locator.Get<ResultScreenController>().Open();
+        EnemiesFall();
+        Assert.Equal(3, Find<killstreak>("killstreak").enemiesKilled);
         Run("send TryAgainButton Press");
         Assert.Equal("Level2", Scene);
         Assert.Equal(18f, Find<Enemy>("Enemy1").transform.position.z, 0);
+        Assert.False(Find<Transform>("LevelComplete").gameObject.activeSelf);
 
-        Locator.Get<ResultScreenController>().Open();
+        EnemiesFall();
         Run("send NextLevelButton Press");
         Assert.Equal("Level2", Scene);
         Assert.False(Find<Transform>("LevelComplete").gameObject.activeSelf);
 
         Run("load Level6");
-        Locator.Get<ResultScreenController>().Open();
+        EnemiesFall();
         Run("send NextLevelButton Press");
         Assert.Equal("LevelSelect", Scene);
     }

@@ -16,13 +16,14 @@ public class PickupTests : SceneTest
         Run("move \"FPS Player\" 3 0 0", "move \"FPS Player\" -3 0 0");
         Assert.Equal(36, Weapons[WeaponID.Pistol].ammo);
         Assert.Null(Find<AmmoPickupC17>("Ammo Pickup Pistol"));
-        Assert.Equal(hurt + 25f, Player.hitPoints);
+        Assert.Equal(Mathf.Min(hurt + 25f, 100f), Player.hitPoints);
         Assert.Null(Find<HealthPickup>("Health Pack"));
 
         Run("move \"FPS Player\" 0 0 -3");
         Assert.Equal(5, PlayerPrefs.GetInt("Currency"));
         Assert.False(Find<MeshRenderer>("Gold Pickup").enabled);
-        Run("move \"FPS Player\" -3 0 -3");
+        // The apple, 3 m to the left, is shot down.
+        Run("turn \"FPS Player\" -90 7.6", "send \"FPS Player\" Fire");
         Assert.True(Find<Rigidbody>("Apple").useGravity);
         Assert.True(Logged("Audio: play apple_pop"));
 

@@ -310,7 +310,9 @@ namespace UnityEngine
             {
                 Type pt = m.GetParameters()[0].ParameterType;
                 object a = arg;
-                if (a != null && !pt.IsInstanceOfType(a) && a is IConvertible)
+                if (pt.IsEnum && a is string)
+                    try { a = Enum.Parse(pt, (string)a, true); } catch (Exception) { }
+                else if (a != null && !pt.IsInstanceOfType(a) && a is IConvertible)
                     try { a = Convert.ChangeType(a, pt, CultureInfo.InvariantCulture); } catch (Exception) { }
                 args = new[] { a };
             }
