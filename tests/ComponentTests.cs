@@ -149,4 +149,23 @@ public class ComponentTests : SceneTest
         time.SetWeaponsWon();
         Assert.Equal(new[] { 0, 1, 0, 0, 0, 1 }, time.m_WeaponsWon);
     }
+
+    [Fact]
+    public void TouchAreaMeasuresTheDragOfTheSecondFingerUntilReleased()
+    {
+        Run("load Level1");
+        UIMovementTouch area = Go("UIMovementTouch").GetComponent<UIMovementTouch>();
+        EngineHost.SetTouches(new Touch { position = new Vector2(10f, 10f) }, new Touch { position = new Vector2(100f, 100f) });
+        area.OnPointerDown(null);
+        Assert.Equal(1, area.GetTouchIndex());
+        area.touch = new Touch { position = new Vector2(130f, 100f) };
+        EngineHost.Step();
+        Assert.Equal(30f * Time.deltaTime, area.m_DistanceMoved.x, 4);
+        EngineHost.Step();
+        Assert.Equal(Vector2.zero, area.m_DistanceMoved);
+        area.touch = new Touch { position = new Vector2(140f, 100f) };
+        area.OnPointerUp(null);
+        EngineHost.Step();
+        Assert.Equal(Vector2.zero, area.m_DistanceMoved);
+    }
 }
