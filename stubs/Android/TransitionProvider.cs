@@ -9,13 +9,12 @@ namespace com.renvonix.transition
     public class TransitionProvider
     {
         static TransitionProvider provider;
-        object context;
 
         static string FilePath => Path.Combine(Application.persistentDataPath, "transition_provider.txt");
 
         public static TransitionProvider instance() => provider ?? (provider = new TransitionProvider());
 
-        public void setContext(object context) => this.context = context;
+        public void setContext(object context) { }
 
         public bool InsertGame(string pkg) => Store(pkg, "inserted", "true");
         public bool Level6Finished(string pkg) => Store(pkg, "finished", "true");

@@ -1,4 +1,4 @@
-// Stand-in for Unity's NavMeshAgent (moves straight toward its destination each frame) and the UnityEngine.Networking namespace.
+// Stand-in for Unity's NavMeshAgent: moves straight toward its destination each frame.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -9,9 +9,6 @@ namespace UnityEngine.AI
         public float speed = 3.5f;
         public float stoppingDistance;
         public bool isStopped;
-
-        public Vector3 destination { get { return target; } set { SetDestination(value); } }
-        public float remainingDistance { get { return hasDestination ? Vector3.Distance(transform.position, target) : 0f; } }
 
         public bool Warp(Vector3 newPosition)
         {

@@ -15,12 +15,6 @@ namespace UnityEngine
         internal Type type;
         internal object instance;
 
-        public AndroidJavaObject(string className, params object[] args)
-        {
-            type = FindClass(className);
-            instance = Activator.CreateInstance(type, Unwrap(args));
-        }
-
         internal AndroidJavaObject(Type type, object instance)
         {
             this.type = type;
@@ -29,9 +23,7 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) => Invoke(instance, methodName, args);
         public T Call<T>(string methodName, params object[] args) => Wrap<T>(Invoke(instance, methodName, args));
-        public void CallStatic(string methodName, params object[] args) => Invoke(null, methodName, args);
         public T CallStatic<T>(string methodName, params object[] args) => Wrap<T>(Invoke(null, methodName, args));
-        public T Get<T>(string fieldName) => Wrap<T>(Field(fieldName, BindingFlags.Instance).GetValue(instance));
         public T GetStatic<T>(string fieldName) => Wrap<T>(Field(fieldName, BindingFlags.Static).GetValue(null));
 
         public void Dispose() { }

@@ -1,10 +1,8 @@
-// Stand-in for Unity's Camera: a Behaviour with a field of view; Camera.main is the first active, enabled camera tagged MainCamera.
+// Stand-in for Unity's Camera: a Behaviour; Camera.main is the first active, enabled camera tagged MainCamera.
 namespace UnityEngine
 {
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f;
-
         public static Camera main
         {
             get

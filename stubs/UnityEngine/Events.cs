@@ -6,7 +6,6 @@ using System.Reflection;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -22,8 +21,6 @@ namespace UnityEngine.Events
             persistent.Add(new KeyValuePair<Object, string>(target, methodName));
             arguments.Add(argument);
         }
-
-        public int GetPersistentEventCount() => persistent.Count;
 
         internal UnityEventBase CloneRemapped(Func<Object, Object> map)
         {
@@ -58,7 +55,6 @@ namespace UnityEngine.Events
         [NonSerialized] List<UnityAction> calls = new List<UnityAction>();
 
         public void AddListener(UnityAction call) => calls.Add(call);
-        public void RemoveListener(UnityAction call) => calls.Remove(call);
         public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke()

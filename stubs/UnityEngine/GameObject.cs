@@ -10,7 +10,6 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool active = true, isPrefab, keepOnLoad;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, new Type[0]) { }
         public GameObject(string name, params Type[] components)
         {
@@ -93,11 +92,6 @@ namespace UnityEngine
             foreach (Component c in components.ToArray()) if (!c.destroyed) yield return c;
         }
 
-        public Component GetComponent(Type type)
-        {
-            foreach (Component c in All()) if (type.IsInstanceOfType(c)) return c;
-            return null;
-        }
         public T GetComponent<T>()
         {
             foreach (Component c in All()) if (c is T t) return t;
@@ -142,22 +136,9 @@ namespace UnityEngine
             foreach (GameObject g in EngineHost.objects.ToArray()) if (g.name == name && EngineHost.InScene(g)) return g;
             return null;
         }
-        public static GameObject FindWithTag(string tag)
-        {
-            GameObject[] all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject FindGameObjectWithTag(string tag) { return FindWithTag(tag); }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> list = new List<GameObject>();
-            foreach (GameObject g in EngineHost.objects.ToArray()) if (g.tag == tag && EngineHost.InScene(g)) list.Add(g);
-            return list.ToArray();
-        }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
         public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-        public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             bool received = false;

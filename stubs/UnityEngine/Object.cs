@@ -1,6 +1,5 @@
 // Stand-in for Unity's Object and ScriptableObject: names, instance ids, fake null, Destroy/Instantiate/Find statics.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -12,8 +11,6 @@ namespace UnityEngine
         internal bool destroyed, dying;
 
         public virtual string name { get { return objName; } set { objName = value; } }
-
-        public int GetInstanceID() { return id; }
 
         public override string ToString() { return destroyed ? "null" : name + " (" + GetType().FullName + ")"; }
         public override bool Equals(object other) { return (other == null || other is Object) && this == (Object)other; }
@@ -32,7 +29,6 @@ namespace UnityEngine
         public static void Destroy(Object obj) { Destroy(obj, 0f); }
         public static void Destroy(Object obj, float t) { if (!ReferenceEquals(obj, null)) EngineHost.QueueDestroy(obj, t); }
         public static void DestroyImmediate(Object obj) { if (!ReferenceEquals(obj, null)) EngineHost.DestroyNow(obj); }
-        public static void DestroyObject(Object obj) { Destroy(obj, 0f); }
         public static void DestroyObject(Object obj, float t) { Destroy(obj, t); }
 
         public static void DontDestroyOnLoad(Object target)
@@ -51,12 +47,6 @@ namespace UnityEngine
         {
             foreach (Object o in EngineHost.FindAll(type, false)) return o;
             return null;
-        }
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            List<T> list = new List<T>();
-            foreach (Object o in EngineHost.FindAll(typeof(T), false)) list.Add((T)o);
-            return list.ToArray();
         }
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's Time, Input, KeyCode, Touch, TouchPhase, GUI, Screen and Rect: fixed 1/30 s frames, input set by the host.
+// Stand-in for Unity's Time, Input, KeyCode, Touch, GUI, Screen and Rect: fixed 1/30 s frames, input set by the host.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,24 +12,16 @@ namespace UnityEngine
         public static float time { get { return (float)now; } }
         public static float deltaTime { get { return (float)(EngineHost.FrameTime * scale); } }
         public static float fixedDeltaTime { get; set; } = 1f / 30f;
-        public static float fixedTime { get { return (float)now; } }
         public static float unscaledDeltaTime { get { return (float)EngineHost.FrameTime; } }
-        public static float unscaledTime { get { return (float)unscaledNow; } }
         public static float realtimeSinceStartup { get { return (float)unscaledNow; } }
         public static float timeSinceLevelLoad { get { return (float)(now - levelLoad); } }
         public static float timeScale { get { return scale; } set { scale = value; } }
         public static int frameCount { get { return frames; } }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     public static class Input
@@ -46,19 +38,11 @@ namespace UnityEngine
         }
 
         static bool State(KeyCode k, int s) { int v; return keys.TryGetValue(k, out v) && v == s; }
-        public static bool GetKey(KeyCode key) { return State(key, 1); }
         public static bool GetKeyDown(KeyCode key) { return State(key, 1); }
         public static bool GetKeyUp(KeyCode key) { return State(key, 2); }
 
         public static int touchCount { get { return current.Length; } }
         public static Touch[] touches { get { return (Touch[])current.Clone(); } }
-        public static Touch GetTouch(int index) { return current[index]; }
-
-        public static bool GetMouseButton(int button) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
-        public static bool GetMouseButtonUp(int button) { return false; }
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
-        public static float GetAxis(string axisName) { return 0f; }
     }
 
     public static class GUI
@@ -74,15 +58,7 @@ namespace UnityEngine
 
     public struct Rect
     {
-        public Rect(float x, float y, float width, float height)
-        {
-            this.x = x; this.y = y; this.width = width; this.height = height;
-        }
-
-        public float x { get; set; }
-        public float y { get; set; }
-        public float width { get; set; }
-        public float height { get; set; }
+        public Rect(float x, float y, float width, float height) { }
     }
 
     public enum KeyCode

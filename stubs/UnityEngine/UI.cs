@@ -20,7 +20,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite;
-        public float fillAmount = 1f;
     }
 
     public class Selectable : MonoBehaviour { }
@@ -29,21 +28,15 @@ namespace UnityEngine.UI
     {
         [SerializeField] float m_MinValue = 0f;
         [SerializeField] float m_MaxValue = 1f;
-        [SerializeField] bool m_WholeNumbers;
         [SerializeField] float m_Value;
 
         public float minValue { get => m_MinValue; set { m_MinValue = value; this.value = m_Value; } }
         public float maxValue { get => m_MaxValue; set { m_MaxValue = value; this.value = m_Value; } }
-        public bool wholeNumbers { get => m_WholeNumbers; set { m_WholeNumbers = value; this.value = m_Value; } }
 
         public float value
         {
-            get => m_WholeNumbers ? MathF.Round(m_Value) : m_Value;
-            set
-            {
-                float v = value < m_MinValue ? m_MinValue : value > m_MaxValue ? m_MaxValue : value;
-                m_Value = m_WholeNumbers ? MathF.Round(v) : v;
-            }
+            get => m_Value;
+            set => m_Value = value < m_MinValue ? m_MinValue : value > m_MaxValue ? m_MaxValue : value;
         }
     }
 

@@ -1,14 +1,13 @@
 // Stands in for Unity's UnityEngine.Video (VideoPlayer, VideoClip): no picture; the end of the clip is timed in game seconds.
 namespace UnityEngine.Video
 {
-    public enum VideoAudioOutputMode { None, AudioSource, Direct, APIOnly }
-    public enum VideoSource { VideoClip, Url }
+    public enum VideoAudioOutputMode { AudioSource = 1 }
+    public enum VideoSource { VideoClip }
 
     public class VideoClip : Object
     {
         public double length { get; set; }
 
-        public VideoClip() { }
         public VideoClip(string name, double length) { this.name = name; this.length = length; }
     }
 
@@ -20,20 +19,17 @@ namespace UnityEngine.Video
         public VideoClip clip;
         public VideoSource source;
         public VideoAudioOutputMode audioOutputMode;
-        AudioSource targetAudioSource;
         double playedFor;
 
         public bool isPlaying { get; private set; }
 
-        public void SetTargetAudioSource(ushort trackIndex, AudioSource source) => targetAudioSource = source;
+        public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
 
         public void Play()
         {
             EngineHost.Log("Video " + gameObject.name + ": play " + (clip ? clip.name : ""));
             isPlaying = true;
         }
-
-        public void Pause() => isPlaying = false;
 
         public void Stop()
         {
