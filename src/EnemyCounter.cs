@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Counts the enemies under this object (a level's "Enemies" object). When the last one is gone the
-/// level is complete and the result screen opens.
+/// level is complete: the scene's LevelAnalytics reports its end (as the wave mode's finish does), a won
+/// Level6 is reported to the partner-game provider, and the result screen opens.
 /// </summary>
 public class EnemyCounter : MonoBehaviour
 {
@@ -18,6 +19,17 @@ public class EnemyCounter : MonoBehaviour
             if (pointSystemManager)
             {
                 pointSystemManager.levelcomplete = true;
+            }
+            LevelAnalytics levelAnalytics = FindObjectOfType<LevelAnalytics>();
+            if (levelAnalytics)
+            {
+                levelAnalytics.isLevelfinished = true;
+                levelAnalytics.LevelEnded();
+                levelAnalytics.SendAnalytics();
+            }
+            if (SceneManagement.Name == "Level6" && TransitionSaveSystem.instance)
+            {
+                TransitionSaveSystem.instance.Level6Finished();
             }
             StartResultScreen();
         }

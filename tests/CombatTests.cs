@@ -32,13 +32,6 @@ public class CombatTests : SceneTest
         Assert.InRange(points.timeBonus, 280, 300);
     }
 
-    /// <summary>The level's enemies walk into the Death zone: they die as if shot, and the level is won.</summary>
-    void EnemiesFall()
-    {
-        Run("move Enemy1 0 -10 0", "move Enemy2 0 -10 0", "move Enemy3 0 -10 0", "wait 0.1");
-        Assert.True(Find<Transform>("LevelComplete").gameObject.activeSelf);
-    }
-
     [Fact]
     public void ResultScreenButtonsReloadHideOrLeavePastTheLastLevel()
     {

@@ -60,6 +60,16 @@ public class ReportingTests : SceneTest
     }
 
     [Fact]
+    public void AWonLevelReportsItsEndOnce()
+    {
+        Run("load Level1", "send EarnAmmo RewardAmmo");
+        EnemiesFall();
+        Assert.True(Logged("Analytics: level1_Ended {Death_Level1=0, Ammo_Level1=1}"));
+        Run("load LevelSelect");
+        Assert.Equal("isLevelFinished=True}", Lines.Single(l => l.StartsWith("Analytics: Level1_Played")).Split(", ").Last());
+    }
+
+    [Fact]
     public void LogAndFormArePostedAndTheFormWaitsTwoSecondsBetweenSends()
     {
         // No server: the Menu's log post reports its error.

@@ -43,5 +43,12 @@ public abstract class SceneTest
         return Lines.Any(l => l.Contains(text));
     }
 
+    /// <summary>The level's enemies walk into the Death zone: they die as if shot, and the level is won.</summary>
+    protected void EnemiesFall()
+    {
+        Run("move Enemy1 0 -10 0", "move Enemy2 0 -10 0", "move Enemy3 0 -10 0", "wait 0.1");
+        Assert.True(Find<Transform>("LevelComplete").gameObject.activeSelf);
+    }
+
     protected static string Scene { get { return SceneManager.GetActiveScene().name; } }
 }

@@ -51,6 +51,17 @@ public class TransitionTests : SceneTest
     }
 
     [Fact]
+    public void OnlyAWonLevel6IsReportedToTheProvider()
+    {
+        Run("load Level1");
+        EnemiesFall();
+        Assert.Equal("false", TransitionSaveSystem.instance.GetGame());
+        Run("load Level6");
+        EnemiesFall();
+        Assert.Equal("true", TransitionSaveSystem.instance.GetGame());
+    }
+
+    [Fact]
     public void RewardsAreCubesOverTheDividerAndCubesTimesTheMultiplier()
     {
         PlayerPrefs.SetInt("CubesPickup", 47);
