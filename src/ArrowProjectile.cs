@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Arrow loosed by a projectile enemy. It flies from the shooter to the target, both raised by
-/// offsety, damages the player on arrival and is gone.
+/// offsety, damages the player on arrival if the player is still there (within its collider)
+/// and is gone.
 /// </summary>
 public class ArrowProjectile : MonoBehaviour
 {
@@ -26,7 +27,7 @@ public class ArrowProjectile : MonoBehaviour
         if (Vector3.SqrMagnitude(target - transform.position) < 0.01f)
         {
             FPSPlayer player = Locator.Get<FPSPlayer>();
-            if (player)
+            if (player && Vector3.Distance(player.transform.position + Vector3.up * offsety, target) <= player.GetComponent<Collider>().radius)
                 player.ApplyDamage(damage);
             Destroy(gameObject);
         }

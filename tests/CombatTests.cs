@@ -95,20 +95,30 @@ public class CombatTests : SceneTest
         // An enemy (layer 13) in the way is wounded through its CharacterDamage.
         Run("move Apple -3 0 -3", "move Enemy3 0 1.44 9", "wait 4");
         Assert.InRange(Find<Stats>("Enemy3").Health, 20f, 30f);
+    }
 
-        // An arrow flies to where the player stood and wounds on arrival.
-        Run("move Enemy3 0 -10 0");
-        GameObject arrow = EngineHost.Prefab("Arrow");
-        arrow.AddComponent<ArrowProjectile>();
-        Find<EnemyWeapon>("Enemy1").arrow = arrow;
-        float before = Player.hitPoints;
+    static void NextArrow()
+    {
         for (int i = 0; i < 150 && !Find<ArrowProjectile>("Arrow(Clone)"); i++)
             EngineHost.Step();
         Assert.NotNull(Find<ArrowProjectile>("Arrow(Clone)"));
-        Assert.Equal(before, Player.hitPoints);
-        Run("wait 0.6");
+    }
+
+    [Fact]
+    public void AnArrowWoundsOnlyAPlayerStillWhereItLands()
+    {
+        Run("load Level1", "move Enemy1 0 -10 0", "move Enemy2 0 -10 0", "move Enemy3 0 0 15");
+        NextArrow();
+        float before = Player.hitPoints;
+        Run("wait 1");
         Assert.Null(Find<ArrowProjectile>("Arrow(Clone)"));
         Assert.InRange(before - Player.hitPoints, 10f, 20f);
+
+        NextArrow();
+        before = Player.hitPoints;
+        Run("move \"FPS Player\" -5 0 0", "wait 1");
+        Assert.Null(Find<ArrowProjectile>("Arrow(Clone)"));
+        Assert.Equal(before, Player.hitPoints);
     }
 
     [Fact]

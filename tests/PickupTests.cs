@@ -73,12 +73,9 @@ public class PickupTests : SceneTest
         Assert.Null(Weapons[WeaponID.Sniper]);
         Assert.NotNull(Find<WeaponPickup>("Weapon Pickup Sniper"));
 
-        // Empty-handed at a limit of none, holding a droppable pistol: the pistol is dropped and
-        // the new sniper is spawned, unlocked and held.
-        Run("load Level1");
-        Weapons.maxWeapons = 0;
-        Weapons[WeaponID.Pistol].droppable = true;
-        Run("move \"FPS Player\" -3 0 3");
+        // No counted weapon yet, holding the droppable pistol: the sniper takes the one slot, the
+        // pistol is dropped, and the new sniper is spawned, unlocked and held.
+        Run("load Level1", "move \"FPS Player\" -3 0 3");
         Weapon sniper = Weapons[WeaponID.Sniper];
         Assert.True(sniper.unlocked);
         Assert.Equal(15, sniper.ammo);
@@ -86,5 +83,12 @@ public class PickupTests : SceneTest
         Assert.False(Weapons[WeaponID.Pistol].unlocked);
         Assert.Same(Weapons.transform, sniper.transform.parent);
         Assert.Null(Find<WeaponPickup>("Weapon Pickup Sniper"));
+
+        // Holding a weapon that can't be dropped, the rack that stays locks the pistol instead.
+        Run("load Level1", "send Weapons SelectWeapon Unarmed", "move \"FPS Player\" -6 0 3");
+        Assert.False(Weapons[WeaponID.Pistol].unlocked);
+        Assert.True(Weapons[WeaponID.Rifle].dropWillDupe);
+        Assert.Equal(WeaponID.Rifle, Weapons.currentWeaponID);
+        Assert.NotNull(Find<WeaponPickup>("Weapon Rack Rifle"));
     }
 }

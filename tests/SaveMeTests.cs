@@ -78,13 +78,12 @@ public class SaveMeTests : SceneTest
         Assert.Equal(1, analytics.ammoAdsLevel);
         Assert.Equal(1, Locator.Get<UIManager>().AdsCount);
 
-        Weapon pistol = Locator.Get<PlayerWeapons>()[WeaponID.Pistol];
-        pistol.bulletsPerClip = 1;
-        Run("send Weapons SelectWeapon 2", "send EarnAmmo RewardAmmo");
-        Assert.Equal(4, pistol.ammo);
-
         Object.DestroyImmediate(BalanceCentral.instance.gameObject);
-        Run("send Weapons SelectWeapon 4", "send EarnAmmo RewardAmmo");
+        Run("send EarnAmmo RewardAmmo");
         Assert.Equal(30, rifle.ammo);
+
+        // The sniper's clip is a single round.
+        Run("load SniperHorde", "send EarnAmmo RewardAmmo");
+        Assert.Equal(4, Locator.Get<PlayerWeapons>()[WeaponID.Sniper].ammo);
     }
 }
