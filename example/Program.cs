@@ -87,13 +87,16 @@ public static class Program
                 EngineHost.Step();
                 break;
             case "gui":
-                if (words.Count > 1)
+                string label = string.Join(" ", words.Skip(1));
+                if (words.Count == 1)
+                    Console.WriteLine("GUI buttons: " + string.Join(" | ", EngineHost.GuiLabels));
+                else if (!EngineHost.GuiLabels.Contains(label))
+                    Console.WriteLine("No GUI button " + label);
+                else
                 {
-                    EngineHost.Click(string.Join(" ", words.Skip(1)));
+                    EngineHost.Click(label);
                     EngineHost.Step();
                 }
-                else
-                    Console.WriteLine("GUI buttons: " + string.Join(" | ", EngineHost.GuiLabels));
                 break;
             case "show":
                 Show(target);
@@ -129,14 +132,14 @@ public static class Program
     }
 
     /// <summary>
-    /// The active object of that name; for show also an inactive one.
+    /// The active object of that name; for show also an inactive one (of a scene, never a prefab).
     /// </summary>
     public static GameObject FindObject(string name, bool activeOnly)
     {
         GameObject found = GameObject.Find(name);
         if (found != null || activeOnly)
             return found;
-        Transform any = Resources.FindObjectsOfTypeAll<Transform>().FirstOrDefault(t => t.name == name);
+        Transform any = Resources.FindObjectsOfTypeAll<Transform>().FirstOrDefault(t => t.name == name && t.gameObject.scene.isLoaded);
         return any != null ? any.gameObject : null;
     }
 

@@ -1,4 +1,4 @@
-// Stand-in for Unity's GameObject: components, active state, tags, Find and SendMessage.
+// Stand-in for Unity's GameObject: components, active state, tags, scene, Find and SendMessage.
 using System;
 using System.Collections.Generic;
 
@@ -47,6 +47,7 @@ namespace UnityEngine
             get { return active && (transform.parentT == null || transform.parentT.go.activeInHierarchy); }
         }
         internal bool InPrefab { get { return transform.root.go.isPrefab; } }
+        public SceneManagement.Scene scene { get { return InPrefab ? default(SceneManagement.Scene) : EngineHost.activeScene; } }
 
         public void SetActive(bool value)
         {
