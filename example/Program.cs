@@ -73,7 +73,13 @@ public static class Program
                 EngineHost.Step();
                 break;
             case "key":
-                EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true));
+                KeyCode key;
+                if (!Enum.TryParse(words[1], true, out key))
+                {
+                    Console.WriteLine("No key the game reads is named " + words[1]);
+                    break;
+                }
+                EngineHost.PressKey(key);
                 EngineHost.Step();
                 EngineHost.Step();
                 EngineHost.Step();

@@ -5,8 +5,6 @@ using UnityEngine;
 /// </summary>
 public class ResultScreenController : MonoBehaviour
 {
-    public GameObject resultScreen;
-
     void Awake()
     {
         Locator.Add(this);
@@ -14,21 +12,18 @@ public class ResultScreenController : MonoBehaviour
 
     public void Open()
     {
-        // With nothing assigned, the level-complete pane of the persistent UI is used.
-        if (!resultScreen)
-        {
-            resultScreen = Locator.Get<UIManager>().m_LevelCompleteCanvas;
-        }
-        resultScreen.SetActive(true);
+        // The level-complete pane of the persistent UI.
+        Locator.Get<UIManager>().m_LevelCompleteCanvas.SetActive(true);
         Debug.Log("Result screen opened");
     }
 
     void OnDestroy()
     {
         // The persistent pane goes with the level that opened it (TryAgain, leaving the level).
-        if (resultScreen)
+        UIManager UI = Locator.Get<UIManager>();
+        if (UI && UI.m_LevelCompleteCanvas)
         {
-            resultScreen.SetActive(false);
+            UI.m_LevelCompleteCanvas.SetActive(false);
         }
     }
 }

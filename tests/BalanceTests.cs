@@ -2,7 +2,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 1 and 6: balance settings read, cached and applied at level start.</summary>
+/// <summary>Balance settings read, cached and applied at level start.</summary>
 public class BalanceTests : SceneTest
 {
     static string CachePath { get { return Path.Combine(Application.persistentDataPath, "DynamicBalanceSettings.json"); } }

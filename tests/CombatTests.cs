@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 7 and 8: enemy fire, the player's shots, kills, the level's end and the difficulty joins.</summary>
+/// <summary>Enemy fire, the player's shots, kills, the level's end and the difficulty joins.</summary>
 public class CombatTests : SceneTest
 {
     const string Fire = "send \"FPS Player\" Fire";

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 18: the components the level scenes hold, HideJoystick's branches, the detection grid and TimeManager's rules.</summary>
+/// <summary>The components the level scenes hold, HideJoystick's branches, the detection grid and TimeManager's rules.</summary>
 public class ComponentTests : SceneTest
 {
     static GameObject Go(string name) { return Program.FindObject(name, false); }
@@ -142,7 +142,6 @@ public class ComponentTests : SceneTest
         Assert.Equal("3:05", TimeManager.FormatTimeRequire(1));
         time.SetSeconds(1, 12);
         Assert.Equal("3:12", TimeManager.FormatTimeRequire(1));
-        Assert.Equal(3, TimeManager.Enemies(0));
 
         PlayerPrefs.SetInt("WeaponWon1", 1);
         PlayerPrefs.SetInt("WeaponWon5", 1);

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>Job 8 rules: the difficulty table and lowering the sub-setting after deaths.</summary>
+/// <summary>Difficulty rules: the table and lowering the sub-setting after deaths.</summary>
 public class DifficultyTests : SceneTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System.Collections;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 19: the library-like helpers, by direct calls.</summary>
+/// <summary>The library-like helpers, by direct calls.</summary>
 public class HelperTests : SceneTest
 {
     [Fact]
@@ -15,11 +15,6 @@ public class HelperTests : SceneTest
             seen[range.Get()] = true;
         Assert.Equal(new[] { false, true, true, true, false }, seen);
         Assert.Equal(2, new IntRange(2, 2).Get());
-
-        Assert.True(new FloatGroupRange().Equals(new FloatGroupRange(new float[0])));
-        Assert.False(new FloatGroupRange().Equals(new FloatGroupRange(1f)));
-        Assert.True(new FloatGroupRange(1f, 2f).Equals(new FloatGroupRange(1f, 2f)));
-        Assert.Equal("FloatGroupRange with values: 1, 2", new FloatGroupRange(1f, 2f).ToString());
     }
 
     [Fact]

@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 13: the ten waves of SniperHorde, the finish branch and leaving early.</summary>
+/// <summary>The ten waves of SniperHorde, the finish branch and leaving early.</summary>
 public class HordeTests : SceneTest
 {
     // The scene's wavesNumberOfTotalEnemies.

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 2-5: the menu's Play flow, the loading screen, the back key and the settings popup.</summary>
+/// <summary>The menu's Play flow, the loading screen, the back key and the settings popup.</summary>
 public class MenuTests : SceneTest
 {
     static bool Active(string name) { return Program.FindObject(name, false).activeInHierarchy; }

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>Job 9: walking onto the level's pickups, and the ammo and weapon rules behind them.</summary>
+/// <summary>Walking onto the level's pickups, and the ammo and weapon rules behind them.</summary>
 public class PickupTests : SceneTest
 {
     static FPSPlayer Player { get { return Find<FPSPlayer>("FPS Player"); } }

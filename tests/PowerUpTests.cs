@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 12: the start power-up offer: ChoosePowerUp's weights and exclusions, the ten-second grant, the next start.</summary>
+/// <summary>The start power-up offer: ChoosePowerUp's weights and exclusions, the ten-second grant, the next start.</summary>
 public class PowerUpTests : SceneTest
 {
     static Dictionary<PowerUp.Type, int> Draw(bool noneIsOption, int times)

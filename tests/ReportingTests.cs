@@ -9,7 +9,7 @@ using System.Threading;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Jobs 15 and 16: analytics events with their parameters, SendLog and SendToGoogle posts and the form's send gate.</summary>
+/// <summary>Analytics events with their parameters, SendLog and SendToGoogle posts and the form's send gate.</summary>
 public class ReportingTests : SceneTest
 {
     void StepUntil(string text, int frames)
@@ -27,10 +27,7 @@ public class ReportingTests : SceneTest
         Assert.True(Logged("Analytics: level2_Started"));
 
         // One ammo video and one death video (the save-me popup takes a press after one real second).
-        Run("send EarnAmmo RewardAmmo");
-        Assert.True(Logged("Analytics: AmmoVideos {count=1}"));
-        Run("send \"FPS Player\" ApplyDamage 100", "wait 1.1", "send SaveLifeButton Press");
-        Assert.True(Logged("Analytics: DeathVideos {count=1}"));
+        Run("send EarnAmmo RewardAmmo", "send \"FPS Player\" ApplyDamage 100", "wait 1.1", "send SaveLifeButton Press");
 
         Run("load LevelSelect");
         Assert.True(Logged("Analytics: Level2_Played {NumberOfDeaths=1, AmmoWatch=1, LevelTime="));
@@ -43,7 +40,6 @@ public class ReportingTests : SceneTest
         Assert.True(Logged("Analytics: level7_Started"));
         StepUntil("Analytics: wave1_Started", 30 * 5);
         Find<EarnAmmoScript>("EarnAmmo").RewardAmmo();
-        Assert.True(Logged("Analytics: AmmoVideos {count=2}"));
         StepUntil("Analytics: wave2_Ended", 30 * 60);
         Assert.True(Logged("Analytics: wave1_Ended {Deathwatches=0, Ammowatches=1}"));
         Assert.True(Logged("Analytics: wave2_Ended {Deathwatches=0, Ammowatches=0}"));

@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 10 and 11: the save-me popup after a fall or a death, and the earn-ammo reward.</summary>
+/// <summary>The save-me popup after a fall or a death, and the earn-ammo reward.</summary>
 public class SaveMeTests : SceneTest
 {
     static FPSPlayer Player { get { return Find<FPSPlayer>("FPS Player"); } }

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 17: the partner-game popup (once only), the rewards it counts and saves at the provider, and the cinematic.</summary>
+/// <summary>The partner-game popup (once only), the rewards it counts and saves at the provider, and the cinematic.</summary>
 public class TransitionTests : SceneTest
 {
     static bool Active(string name) { return Program.FindObject(name, false).activeInHierarchy; }

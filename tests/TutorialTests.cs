@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Job 14: the tutorial's stages in order, and how Skip, FinishedTutorial and the back key leave it.</summary>
+/// <summary>The tutorial's stages in order, and how Skip, FinishedTutorial and the back key leave it.</summary>
 public class TutorialTests : SceneTest
 {
     static bool Active(string name) { return Program.FindObject(name, false).activeInHierarchy; }

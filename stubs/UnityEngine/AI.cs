@@ -7,7 +7,6 @@ namespace UnityEngine.AI
         Vector3 target;
 
         public float speed = 3.5f;
-        public float stoppingDistance;
         public bool isStopped;
 
         public bool Warp(Vector3 newPosition)
@@ -26,10 +25,7 @@ namespace UnityEngine.AI
         void Update()
         {
             if (!hasDestination || isStopped) return;
-            Vector3 pos = transform.position;
-            float left = Vector3.Distance(pos, target) - stoppingDistance;
-            if (left <= 0f) return;
-            transform.position = Vector3.MoveTowards(pos, target, Mathf.Min(speed * Time.deltaTime, left));
+            transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for Unity's event-system pointer interfaces and PointerEventData (the host calls OnPointerDown/Up itself).
+// Stand-in for Unity's event-system pointer interfaces and PointerEventData (no event system here: only a direct call, such as a test's, reaches OnPointerDown/Up).
 namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler

@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public bool isDone => done;
         public string text { get; private set; } = "";
-        public byte[] bytes { get; private set; } = new byte[0];
         public string error { get; private set; }
         public override bool keepWaiting => !done;
 
@@ -58,8 +57,7 @@ namespace UnityEngine
                 using (HttpClient client = Client())
                 using (HttpResponseMessage response = await client.SendAsync(request))
                 {
-                    bytes = await response.Content.ReadAsByteArrayAsync();
-                    text = Encoding.UTF8.GetString(bytes);
+                    text = Encoding.UTF8.GetString(await response.Content.ReadAsByteArrayAsync());
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }

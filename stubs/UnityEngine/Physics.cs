@@ -4,8 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force }
-
     public class Collider : Component
     {
         public float radius = 0.5f;
@@ -28,11 +26,9 @@ namespace UnityEngine
     {
         public bool useGravity { get; set; } = true;
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
 
-        public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-        public void AddForce(Vector3 force, ForceMode mode) { velocity += force / mass; }
-        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
+        public void AddForce(Vector3 force) { velocity += force; }
+        public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force); }
     }
 
     public struct RaycastHit

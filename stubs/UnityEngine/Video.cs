@@ -20,8 +20,7 @@ namespace UnityEngine.Video
         public VideoSource source;
         public VideoAudioOutputMode audioOutputMode;
         double playedFor;
-
-        public bool isPlaying { get; private set; }
+        bool isPlaying;
 
         public void SetTargetAudioSource(ushort trackIndex, AudioSource source) { }
 
@@ -31,18 +30,13 @@ namespace UnityEngine.Video
             isPlaying = true;
         }
 
-        public void Stop()
-        {
-            isPlaying = false;
-            playedFor = 0;
-        }
-
         void Update()
         {
             if (!isPlaying) return;
             playedFor += Time.deltaTime;
             if (clip && playedFor < clip.length) return;
-            Stop();
+            isPlaying = false;
+            playedFor = 0;
             loopPointReached?.Invoke(this);
         }
     }
