@@ -26,7 +26,8 @@ public static class Program
     }
 
     /// <summary>
-    /// Sets the player settings, registers the build list and loads scene 0.
+    /// Sets the player settings, registers the build list and loads scene 0, which then runs for a second,
+    /// as a player sees the menu before the first tap: the balance download comes in meanwhile.
     /// </summary>
     public static void Start()
     {
@@ -36,7 +37,7 @@ public static class Program
         Application.version = "1.0";
         Scenes.Register();
         SceneManager.LoadScene(0);
-        EngineHost.Step();
+        EngineHost.Run(1f);
     }
 
     public static void Execute(string line)

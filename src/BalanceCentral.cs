@@ -156,9 +156,15 @@ public class BalanceCentral : MonoBehaviour
 
     public void UseNewSettings(string jsonText)
     {
+        // Text that is not a JSON object, such as an error or proxy page, is neither cached nor
+        // read; the saved copy or the bundled resource is used instead.
+        if (!(Json.Deserialize(jsonText) is Dictionary<string, object>))
+        {
+            UseCurrentSettings();
+            return;
+        }
         jsonToRead = jsonText;
         // Caches the downloaded text before parsing, so the next run can fall back to it.
-        // Malformed JSON is written too, and it will be read back later.
         File.WriteAllText(dataPath, jsonText);
 
         ParseJson();

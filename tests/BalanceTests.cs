@@ -1,4 +1,10 @@
+using System;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -16,6 +22,64 @@ public class BalanceTests : SceneTest
         Run("load Level3");
         Assert.Equal(50f, BalanceCentral.instance.GetAmmoDrops());
         Assert.Equal(5, BalanceCentral.instance.GetInvulnerabilityDuration());
+    }
+
+    [Fact]
+    public void TheDownloadRunsBesideTheGameAndOnlyAGoodAnswerIsCached()
+    {
+        // A slow answer: the menu keeps running while the request is out.
+        var answer = new ManualResetEventSlim();
+        Restart(answer, 200, "{\"level3_ammoDrops\": 100}");
+        Assert.True(Logged("waiting for response..."));
+        Assert.False(Logged("JSON downloaded"));
+        answer.Set();
+        StepUntil("Dynamic Balance text", 300);
+        Assert.Contains("level3_ammoDrops", File.ReadAllText(CachePath));
+
+        // An error status, though its body is JSON, and a page that is not JSON: the saved copy stays and is read.
+        Restart(answer, 500, "{\"error\": \"not found\"}");
+        StepUntil("Dynamic Balance text", 300);
+        Restart(answer, 200, "<html>proxy login</html>");
+        StepUntil("Dynamic Balance text", 300);
+        Assert.Contains("level3_ammoDrops", File.ReadAllText(CachePath));
+        Run("load Level3");
+        Assert.Equal(100f, BalanceCentral.instance.GetAmmoDrops());
+        server.Stop();
+    }
+
+    TcpListener server;
+
+    /// <summary>Starts the game again (same saved files) behind a loopback server that answers every request with this status and body once `answer` is set.</summary>
+    void Restart(ManualResetEventSlim answer, int status, string body)
+    {
+        if (server != null)
+            server.Stop();
+        var listener = server = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        Task.Run(async () =>
+        {
+            while (true)
+            {
+                TcpClient client = await listener.AcceptTcpClientAsync();
+                _ = Task.Run(() =>
+                {
+                    using (client)
+                    using (var reader = new StreamReader(client.GetStream()))
+                    {
+                        while (!string.IsNullOrEmpty(reader.ReadLine())) { }
+                        answer.Wait();
+                        byte[] reply = Encoding.UTF8.GetBytes("HTTP/1.1 " + status + " X\r\nContent-Length: " + body.Length + "\r\nConnection: close\r\n\r\n" + body);
+                        client.GetStream().Write(reply, 0, reply.Length);
+                    }
+                });
+            }
+        });
+        EngineHost.Quit();
+        EngineHost.Reset();
+        EngineHost.Log = Lines.Add;
+        Lines.Clear();
+        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
+        Program.Start();
     }
 
     [Fact]

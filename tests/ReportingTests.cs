@@ -12,12 +12,6 @@ using Xunit;
 /// <summary>Analytics events with their parameters, SendLog and SendToGoogle posts and the form's send gate.</summary>
 public class ReportingTests : SceneTest
 {
-    void StepUntil(string text, int frames)
-    {
-        for (int i = 0; i < frames && !Logged(text); i++)
-            EngineHost.Step();
-    }
-
     [Fact]
     public void LevelAndWaveEventsCarryTheAdCountsAndResetThem()
     {

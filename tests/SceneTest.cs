@@ -43,6 +43,13 @@ public abstract class SceneTest
         return Lines.Any(l => l.Contains(text));
     }
 
+    /// <summary>Runs frames until a line holds this text, at most this many.</summary>
+    protected void StepUntil(string text, int frames)
+    {
+        for (int i = 0; i < frames && !Logged(text); i++)
+            EngineHost.Step();
+    }
+
     /// <summary>The level's enemies walk into the Death zone: they die as if shot, and the level is won.</summary>
     protected void EnemiesFall()
     {

@@ -59,9 +59,14 @@ namespace UnityEngine
             for (int i = 0; i < n; i++) Step();
         }
 
+        // A frame lasts 1/30 s of real time for what waits on the outside world (a web request); the rest runs at once.
+        static readonly System.Diagnostics.Stopwatch frameClock = new System.Diagnostics.Stopwatch();
+        internal static TimeSpan FrameTimeLeft { get { TimeSpan left = TimeSpan.FromSeconds(FrameTime) - frameClock.Elapsed; return left > TimeSpan.Zero ? left : TimeSpan.Zero; } }
+
         public static void Step()
         {
             RuntimeInit();
+            frameClock.Restart();
             stepNo++;
             Input.Advance();
             Flush();
@@ -316,7 +321,8 @@ namespace UnityEngine
                     try { a = Convert.ChangeType(a, pt, CultureInfo.InvariantCulture); } catch (Exception) { }
                 args = new[] { a };
             }
-            try { m.Invoke(b, args); }
+            // A message that returns IEnumerator (an `IEnumerator Start()`) runs as a coroutine, as in Unity.
+            try { if (m.Invoke(b, args) is IEnumerator routine && b is MonoBehaviour mb) StartRoutine(mb, routine, null); }
             catch (Exception e) { LogException(e, b.GetType().Name, name); }
             return true;
         }

@@ -29,19 +29,19 @@ namespace UnityEngine
                 { Timeout = TimeSpan.FromSeconds(10) };
         }
 
-        volatile bool done;
+        readonly Task fetch;
 
-        public bool isDone => done;
         public string text { get; private set; } = "";
         public string error { get; private set; }
-        public override bool keepWaiting => !done;
+        // A coroutine waiting on the request gives it what is left of the frame's 1/30 s of real time.
+        public override bool keepWaiting => !fetch.Wait(EngineHost.FrameTimeLeft);
 
         public WWW(string url) : this(url, (byte[])null) { }
         public WWW(string url, WWWForm form) : this(url, form.data) { }
 
         public WWW(string url, byte[] postData)
         {
-            Task.Run(() => Fetch(url, postData));
+            fetch = Task.Run(() => Fetch(url, postData));
         }
 
         async Task Fetch(string url, byte[] postData)
@@ -65,7 +65,6 @@ namespace UnityEngine
             {
                 error = e.Message;
             }
-            done = true;
         }
 
         public void Dispose() { }
