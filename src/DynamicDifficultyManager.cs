@@ -71,12 +71,11 @@ public class DynamicDifficultyManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Reads the next index up. When the index is 8 (hard/hard) this goes past the end of the array
-    /// and throws.
+    /// Reads the next index up. At index 8 (hard/hard) there is none above, so it reads index 8.
     /// </summary>
     public float GetPreviousDifficulty()
     {
-		return m_DifficultyLevels[m_DifficultyIndex+1];
+		return m_DifficultyLevels[Mathf.Min(m_DifficultyIndex+1, m_DifficultyLevels.Length-1)];
     }   
 	
     public float GetDifficulty()
@@ -157,10 +156,11 @@ public class DynamicDifficultyManager : MonoBehaviour
     /// <summary>
     /// After m_TimesToDieToLower deaths at the current difficulty, lowers its sub-setting by one
     /// step and resets that counter. Once the sub-setting reaches easy, deaths keep counting but
-    /// have no effect. Enemies are told to recalculate after every death.
+    /// have no effect. Enemies are told to recalculate only when the sub-setting was lowered.
     /// </summary>
     public void IncrementDeath()
     {
+        int previousIndex = m_DifficultyIndex;
         switch (m_DifficultySetting)
         {
             case DifficultyRange.easy:
@@ -212,7 +212,8 @@ public class DynamicDifficultyManager : MonoBehaviour
                 }
                 break;
         }
-        SendMessage();
+        if (m_DifficultyIndex != previousIndex)
+            SendMessage();
     }
 
     private void SendMessage()

@@ -128,10 +128,13 @@ public class CombatTests : SceneTest
         Assert.Equal(52f, Find<Stats>("Enemy1").Health, 3);
         Assert.Equal(13f, Find<EnemyWeapon>("Enemy1").currentDamage, 3);
 
-        Run("send \"FPS Player\" Die", "send \"FPS Player\" Die", "send \"FPS Player\" Die");
+        // Deaths that leave the sub-setting as it is leave the enemies' health too; the third lowers both.
+        Run("send \"FPS Player\" Die", "send \"FPS Player\" Die");
+        Assert.Equal(52f, Find<Stats>("Enemy1").Health, 3);
+        Run("send \"FPS Player\" Die");
         Assert.Equal(3, AnalyticsManager.Instance.m_NumberOfDeaths);
         Assert.Equal(1.2f, DynamicDifficultyManager.Instance.GetDifficulty(), 3);
-        Assert.True(Find<Stats>("Enemy1").Health < 52f);
+        Assert.Equal(48f, Find<Stats>("Enemy1").Health, 3);
         Run("load Level1");
         Assert.Equal(48f, Find<Stats>("Enemy1").Health, 3);
     }

@@ -32,5 +32,11 @@ public class DifficultyTests : SceneTest
         difficulty.IncrementDifficulty();
         difficulty.IncrementDifficulty();
         Assert.Equal(1.1f, difficulty.GetDifficulty(), 3);
+
+        // Hard with the hard sub-setting is the top of the table: nothing above it to read.
+        difficulty.DifficultySelected(2);
+        difficulty.IncrementDifficulty();
+        Assert.Equal(1.4f, difficulty.GetDifficulty(), 3);
+        Assert.Equal(1.4f, difficulty.GetPreviousDifficulty(), 3);
     }
 }
