@@ -72,8 +72,8 @@ public class TutorialManager : MonoBehaviour
         gameplay.crosshairs.gameObject.SetActive(false);
 
         finished = Data.FinishedTutorial();
-        // When the tutorial is not yet finished, this start is reported as a replay.
-        if (!finished)
+        // When the tutorial was finished before, this start is reported as a replay.
+        if (finished)
         {
             Analytics.CustomEvent("ReplayingTutorial", new Dictionary<string, object>());
         }
@@ -82,7 +82,7 @@ public class TutorialManager : MonoBehaviour
 
         LookTutorial.gameObject.SetActive(true);
         for (int i = 0; i < OriginalDeactivate.Length; i++)
-            OriginalDeactivate[i].SetActive(true);
+            OriginalDeactivate[i].SetActive(false);
 
         gameplay.joystick.gameObject.SetActive(false);
         gameplay.firePanel.gameObject.SetActive(false);
@@ -207,7 +207,7 @@ public class TutorialManager : MonoBehaviour
         {
             MovementTutorial.FadeOut();
         }
-        else if (MovementTutorial.bFadingOut && MovementTutorial.gameObject.activeSelf)
+        else if (MovementTutorial.bFadingOut && !MovementTutorial.gameObject.activeSelf)
         {
             bFlag1 = false; //reset flag for next stage
 

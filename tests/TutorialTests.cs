@@ -11,7 +11,8 @@ public class TutorialTests : SceneTest
     public void StagesAdvanceOnlyInOrderUpToFinished()
     {
         Run("send Menu LoadTutorial", "wait 6.5");
-        Assert.True(Logged("Analytics: ReplayingTutorial"));
+        Assert.True(Logged("Analytics: TutorialStarted"));
+        Assert.False(Active("TutorialProps"));
         Assert.False(Active("Crosshairs"));
         Assert.False(Active("FirePanel"));
 
@@ -78,7 +79,7 @@ public class TutorialTests : SceneTest
         // A finished tutorial always skips to LevelSelect.
         Data.FinishedTutorial(true);
         Run("send Menu LoadTutorial", "wait 4");
-        Assert.True(Logged("Analytics: TutorialStarted"));
+        Assert.True(Logged("Analytics: ReplayingTutorial"));
         Run("send SkipTutorialButton Press", "wait 3");
         Assert.Equal("LevelSelect", Scene);
     }
