@@ -21,6 +21,10 @@ public class UIMovementTouch : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         {
             if(Input.touchCount > 0)
             {
+                // Touch is a struct: the copy taken at press is refreshed every frame.
+                if(Input.touchCount > touchIndex)
+                    touch = Input.touches[touchIndex];
+
                 if(touch.position != m_PreviousPosition)
                 {
                     m_DistanceMoved = touch.position - m_PreviousPosition;

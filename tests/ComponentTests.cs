@@ -157,12 +157,12 @@ public class ComponentTests : SceneTest
         EngineHost.SetTouches(new Touch { position = new Vector2(10f, 10f) }, new Touch { position = new Vector2(100f, 100f) });
         area.OnPointerDown(null);
         Assert.Equal(1, area.GetTouchIndex());
-        area.touch = new Touch { position = new Vector2(130f, 100f) };
+        EngineHost.SetTouches(new Touch { position = new Vector2(10f, 10f) }, new Touch { position = new Vector2(130f, 100f) });
         EngineHost.Step();
         Assert.Equal(30f * Time.deltaTime, area.m_DistanceMoved.x, 4);
         EngineHost.Step();
         Assert.Equal(Vector2.zero, area.m_DistanceMoved);
-        area.touch = new Touch { position = new Vector2(140f, 100f) };
+        EngineHost.SetTouches(new Touch { position = new Vector2(10f, 10f) }, new Touch { position = new Vector2(140f, 100f) });
         area.OnPointerUp(null);
         EngineHost.Step();
         Assert.Equal(Vector2.zero, area.m_DistanceMoved);
