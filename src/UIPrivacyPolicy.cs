@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Fills a Text label with the fixed privacy policy text.
+/// Fills a Text label with the privacy policy text, naming the studio and its contact e-mail.
 /// </summary>
 public class UIPrivacyPolicy : MonoBehaviour
 {
@@ -19,7 +19,7 @@ public class UIPrivacyPolicy : MonoBehaviour
 
         "\r\n\r\n1. Introduction" +
 
-        "\r\n\r\n(1) Garreza Canada Studio Inc., doing business as Battle Zenvovo Studio (“Company” or “We”) respects your privacy and are committed to protecting it through our compliance with this policy. We are also committed to protecting your privacy in accordance with the principles laid out in the applicable legislation. This policy describes the types of information we may collect from you or that you may provide when you use or play our games (our “Service” or “App”) and our practices for collecting, using, maintaining, protecting, and disclosing that information. This policy applies to information we collect: (a) on this App; and (b) in email, text, and other electronic messages between you and this App. This policy does not apply to any information collected by: (a) us offline or through any other means, including on any other website or application operated by Company or any third party (including our affiliates or subsidiaries); and (b) any third party, including through any application or content that may link to or be accessible from or in the App." +
+        "\r\n\r\n(1) {0} (“Company” or “We”) respects your privacy and are committed to protecting it through our compliance with this policy. We are also committed to protecting your privacy in accordance with the principles laid out in the applicable legislation. This policy describes the types of information we may collect from you or that you may provide when you use or play our games (our “Service” or “App”) and our practices for collecting, using, maintaining, protecting, and disclosing that information. This policy applies to information we collect: (a) on this App; and (b) in email, text, and other electronic messages between you and this App. This policy does not apply to any information collected by: (a) us offline or through any other means, including on any other website or application operated by Company or any third party (including our affiliates or subsidiaries); and (b) any third party, including through any application or content that may link to or be accessible from or in the App." +
 
         "\r\n\r\n(2) Please read this policy carefully to understand our policies and practices regarding your information and how we will treat it. If you do not agree with our policies and practices, your choice is not to use our Service. By accessing or using this Service, you agree to this privacy policy. This policy may change from time to time. Your continued use of this Service after we make changes is deemed to be acceptance of those changes, so please check the policy periodically for updates." +
 
@@ -107,7 +107,7 @@ public class UIPrivacyPolicy : MonoBehaviour
 
         "\r\n\r\n13. Contact Information" +
 
-        "\r\n\r\nTo ask questions or comment about this privacy policy and our privacy practices, contact us at: Garreza Canada Studio Inc., doing business as Battle Zenvovo Studio privacy@studio.example" +
+        "\r\n\r\nTo ask questions or comment about this privacy policy and our privacy practices, contact us at: {0} {1}" +
         "\r\n ";
     void Start()
     {

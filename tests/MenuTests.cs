@@ -102,6 +102,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void SettingsPopupHoldsInputAndClosesByScene()
     {
+        Assert.Contains("contact us at: Example Studio privacy@studio.example", Find<Text>("PrivacyPolicyText").text);
         Run("send SettingsButton Press");
         Assert.False(Program.FindObject("CameraTouch", false).activeSelf);
         Run("send FpsToggle Press");
