@@ -24,12 +24,13 @@ public class UnityAnalyticsIntegration : MonoBehaviour
         if (SceneManagement.Name == "Menu" && m_FirstTime) Analytics.CustomEvent("EnteredMainMenu", new Dictionary<string, object>());
 
         //Level select check
-        else if (SceneManagement.Name == "LevelSelect" && m_FirstTime)
+        else if (SceneManagement.Name == "LevelSelect")
         {
-            // Cleared only on the first visit to level select, so later menu and level-select
-            // entries send no event.
+            // Sent only on the first visit to level select; clearing the flag then keeps later
+            // menu and level-select entries from sending any event.
+            if (m_FirstTime)
+                Analytics.CustomEvent("LevelSelect", new Dictionary<string, object>());
             m_FirstTime = false;
-            Analytics.CustomEvent("LevelSelect", new Dictionary<string, object>());
         }
 
         //Normal mode check

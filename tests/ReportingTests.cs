@@ -42,6 +42,10 @@ public class ReportingTests : SceneTest
         Run("load Menu");
         Assert.True(Logged("Analytics: SniperHorde_Played {NumberOfDeaths=0, AmmoWatch=1, LevelTime="));
         Assert.True(Logged(", isLevelFinished=False, numberOfWavesPlayed=3}"));
+        // Level select sends its event on the first visit only, and no level event on a later one.
+        Lines.Clear();
+        Run("load LevelSelect");
+        Assert.DoesNotContain(Lines, l => l.StartsWith("Analytics: "));
         EngineHost.Quit();
         Match exit = Regex.Match(Lines.Single(l => l.StartsWith("Analytics: ExitAplication")),
             @"^Analytics: ExitAplication \{TotalPlayTime_normalmode=([0-9.]+), TotalPlayTime_wavemode=([0-9.]+)\}$");
