@@ -54,12 +54,15 @@ public class WeaponPickup : MonoBehaviour {
         		playerWeaponWithType = this.SpawnWeapon();
         	}
 
-        	this.Drop(playerWeaponWithType, playerActiveWeapon);
+        	// A weapon that could not be spawned drops nothing and is not selected.
+        	if (playerWeaponWithType)
+        		this.Drop(playerWeaponWithType, playerActiveWeapon);
 
         	this.RemovePickup();
 
 		// Destroy in RemovePickup takes effect at the end of the frame, so selection still runs.
-		this.playerWeapons.SelectWeapon(playerWeaponWithType.id);
+		if (playerWeaponWithType)
+			this.playerWeapons.SelectWeapon(playerWeaponWithType.id);
 	}
 
 	void Unlock(Weapon weapon)
@@ -171,8 +174,8 @@ public class WeaponPickup : MonoBehaviour {
 	        return;
 	    }
 	    
-		// Touching picks up only while totalWeapons is 0.
-		if(o.transform == this.playerGameObject.transform && this.playerWeapons.totalWeapons == 0)
+		// Any touch by the player picks up, however many weapons are held.
+		if(o.transform == this.playerGameObject.transform)
 		{
 		    this.PickUpItem();
 		}
@@ -185,7 +188,7 @@ public class WeaponPickup : MonoBehaviour {
 	        return;
 	    }
 	    
-		if(o.transform == this.playerGameObject.transform && this.playerWeapons.totalWeapons == 0)
+		if(o.transform == this.playerGameObject.transform)
 		{
 		    this.PickUpItem();
 		}

@@ -51,7 +51,8 @@ public class WeaponPickupC17 : MonoBehaviour
         this.RemovePickup();
 
 		// Selecting only when nothing is held keeps the current weapon in hand on later pickups.
-		if(playerWeapons.currentWeaponID == WeaponID.NONE)
+		// A weapon that could not be spawned is not selected.
+		if(playerWeaponWithType && playerWeapons.currentWeaponID == WeaponID.NONE)
 		{
 			this.playerWeapons.SelectWeapon(playerWeaponWithType.id);			
 		}

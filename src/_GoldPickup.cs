@@ -13,9 +13,10 @@ public class _GoldPickup : MonoBehaviour {
             // Adds to the saved "Currency" total, reading a missing key as 0.
             PlayerPrefs.SetInt("Currency", PlayerPrefs.GetInt("Currency") + GoldValue);
 
-            // The pickup is hidden now but destroyed only after the clip length, so the sound can
-            // finish.
+            // The pickup is hidden and can't be touched again now, but destroyed only after the
+            // clip length, so the sound can finish.
             GetComponent<Renderer>().enabled = false;
+            GetComponent<Collider>().enabled = false;
 
             DestroyObject(gameObject, GoldSound.length);
         }

@@ -19,7 +19,8 @@ public class PickupTests : SceneTest
         Assert.Equal(Mathf.Min(hurt + 25f, 100f), Player.hitPoints);
         Assert.Null(Find<HealthPickup>("Health Pack"));
 
-        Run("move \"FPS Player\" 0 0 -3");
+        // Stepping off and back on before its sound ends adds nothing more.
+        Run("move \"FPS Player\" 0 0 -3", "move \"FPS Player\" 0 0 0", "move \"FPS Player\" 0 0 -3");
         Assert.Equal(5, PlayerPrefs.GetInt("Currency"));
         Assert.False(Find<MeshRenderer>("Gold Pickup").enabled);
         // The apple, 3 m to the left, is shot down.
@@ -65,13 +66,15 @@ public class PickupTests : SceneTest
     public void WeaponPickupsSpawnUnlockAndDropAtTheLimit()
     {
         // A C17 pickup spawns and unlocks without taking the held pistol out of hand; the plain
-        // pickup then does nothing, as one weapon already counts.
-        Run("load Level1", "move \"FPS Player\" 6 0 0", "move \"FPS Player\" -3 0 3");
+        // pickup is still taken with one weapon counted, and its weapon is held.
+        Run("load Level1", "move \"FPS Player\" 6 0 0");
         Assert.True(Weapons[WeaponID.Shotgun].unlocked);
         Assert.Equal(1, Weapons.totalWeapons);
         Assert.Equal(WeaponID.Pistol, Weapons.currentWeaponID);
-        Assert.Null(Weapons[WeaponID.Sniper]);
-        Assert.NotNull(Find<WeaponPickup>("Weapon Pickup Sniper"));
+        Run("move \"FPS Player\" -3 0 3");
+        Assert.True(Weapons[WeaponID.Sniper].unlocked);
+        Assert.Equal(WeaponID.Sniper, Weapons.currentWeaponID);
+        Assert.Null(Find<WeaponPickup>("Weapon Pickup Sniper"));
 
         // No counted weapon yet, holding the droppable pistol: the sniper takes the one slot, the
         // pistol is dropped, and the new sniper is spawned, unlocked and held.
