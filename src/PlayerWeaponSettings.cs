@@ -37,18 +37,15 @@ public class PlayerWeaponSettings : ScriptableObject {
     public void Sort(){
         // Create a cloned reference
         Weapon[] items = new Weapon[weapons.Length];
+        int count = 0;
         // Fill the array temporary array
-        for (WeaponID id = WeaponID.Unarmed; (int)id < items.Length; id++) {
-            // Each weapon lands at the index equal to its id's numeric value, starting from
-            // Unarmed. The result has the same length as before, so ids at or beyond that length
-            // are dropped, ids with no weapon leave null slots, and for duplicate ids only the
-            // first is kept.
+        for (WeaponID id = WeaponID.Unarmed; id <= WeaponID.NONE; id++) {
+            // Weapons are placed in id order, each id's weapons in their old order, so every
+            // weapon is kept and the result has no empty slots.
             for (int i = 0; i < weapons.Length; i++) {
                 if (weapons[i].id == id) {
                     // Assign the found weapon
-                    items[(int)id] = weapons[i];
-                    // Go to next weapon
-                    break;
+                    items[count++] = weapons[i];
                 }
             }
         }

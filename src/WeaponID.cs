@@ -1,6 +1,6 @@
 /// <summary>
 /// Player weapon types. Lower-cased names are matched inside pickup object names (SetID), and
-/// (int)id is the index PlayerWeaponSettings.Sort uses, so Unarmed is 0. NONE means nothing is held.
+/// PlayerWeaponSettings.Sort orders weapons by (int)id, Unarmed first. NONE means nothing is held.
 /// </summary>
 public enum WeaponID
 {

@@ -1,4 +1,6 @@
 using System.Collections;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -71,6 +73,16 @@ public class HelperTests : SceneTest
     {
         yield return new WaitForRealSeconds(1f);
         then();
+    }
+
+    [Fact]
+    public void WeaponSettingsSortByIdKeepsEveryWeapon()
+    {
+        Run("load Level1");
+        PlayerWeaponSettings settings = Find<PlayerWeapons>("Weapons").settings;
+        typeof(PlayerWeaponSettings).GetField("weapons", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(settings, settings.Weapons.Reverse().ToArray());
+        settings.Sort();
+        Assert.Equal(new[] { WeaponID.Pistol, WeaponID.Shotgun, WeaponID.Rifle, WeaponID.Sniper }, settings.Weapons.Select(w => w.id));
     }
 
     [Fact]
