@@ -349,7 +349,8 @@ public class ABTest_HordeModeManager : MonoBehaviour
             levelReport.Add("TimeToFinishLevel", levelTimer);
 
             Analytics.CustomEvent(sceneStatus, levelReport);
-            Locator.Get<PointSystemManager>().levelcomplete = true;
+            if (Locator.Get<PointSystemManager>())
+                Locator.Get<PointSystemManager>().levelcomplete = true;
             StartCoroutine("OpenResultScreen");
             StopCoroutine("WaitForNewWave");
             if (FindObjectOfType<LevelAnalytics>())
@@ -372,7 +373,8 @@ public class ABTest_HordeModeManager : MonoBehaviour
     private void StartResultScreen(){
       PointSystemManager pointSystemManager = Locator.Get<PointSystemManager>();
       // This is set before the levelcomplete check, so it holds even when no result screen opens.
-      pointSystemManager.levelEndTriggered = true;
+      if (pointSystemManager)
+          pointSystemManager.levelEndTriggered = true;
 
       if (pointSystemManager && pointSystemManager.levelcomplete)
       {

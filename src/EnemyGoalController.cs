@@ -38,16 +38,16 @@ public class EnemyGoalController : MonoBehaviour
                     enemy.OffScreenScript = FindObjectOfType<OffScreenIndicator>();
                 }
                 Debug.LogFormat("OffScreenScript check: {0}", enemy.OffScreenScript);
-                // The enemy is destroyed only in this branch, after its indicator is removed.
+                // The enemy is destroyed with or without an indicator to remove.
                 if (enemy.OffScreenScript)
                 {
                     enemy.OffScreenScript.RemoveIndicator(enemy.gameObject.transform);
-                    Destroy(enemy.gameObject);
                 }
                 else
                 {
                     Debug.LogFormat("OffScreenScript NotFound or null");
                 }
+                Destroy(enemy.gameObject);
             }
         }
     }

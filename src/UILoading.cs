@@ -65,10 +65,10 @@ public class UILoading : MonoBehaviour, IPopup
     void Start()
     {
         managerUI = Locator.Get<UIManager>();
-        managerUI.lastScene = SceneManagement.Name;
 
         if (!managerUI)
             return;
+        managerUI.lastScene = SceneManagement.Name;
 
         // Exposes this panel's bar and label through the manager's fields.
         managerUI.m_TipSlider = loadingBar;
@@ -157,7 +157,6 @@ public class UILoading : MonoBehaviour, IPopup
         // The listener is in time although the coroutine already started: onLoaded is invoked only
         // after at least one yielded frame.
         onLoaded.AddListener(call);
-        InternalLoadAsync();
     }
 
     public void AddOnClose(UnityAction call)
