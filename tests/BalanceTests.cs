@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -75,11 +74,8 @@ public class BalanceTests : SceneTest
             }
         });
         EngineHost.Quit();
-        EngineHost.Reset();
-        EngineHost.Log = Lines.Add;
         Lines.Clear();
-        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
-        Program.Start();
+        Boot("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port);
     }
 
     [Fact]

@@ -19,7 +19,13 @@ public abstract class SceneTest
     {
         EngineHost.Quit();
         Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Directory.CreateTempSubdirectory("game-test").FullName);
-        Environment.SetEnvironmentVariable("HTTP_PROXY", "http://127.0.0.1:9");
+        Boot("http://127.0.0.1:9");
+    }
+
+    /// <summary>Starts the game as the example does, its web requests going through this proxy.</summary>
+    protected void Boot(string proxy)
+    {
+        Environment.SetEnvironmentVariable("HTTP_PROXY", proxy);
         EngineHost.Reset();
         EngineHost.Log = Lines.Add;
         Program.Start();
